@@ -95,6 +95,7 @@ namespace WPF_remote_customize_V0
 
             previewColor.GradientStops[0] = new System.Windows.Media.GradientStop(Colors.Red, 1);
             ColorPreview.Fill = previewColor;
+            ListView.SelectedIndex = 0;
         }
 
         /// <summary>
@@ -251,6 +252,7 @@ namespace WPF_remote_customize_V0
                 Random random = new Random();
                 Color s = Color.FromRgb((byte)random.Next(256), (byte)random.Next(256), (byte)random.Next(256));
                 stuff.Add(new Modes("empty", new SolidColorBrush(s)));
+                ListView.SelectedIndex = 0;
                 stuff[0].IsEdited = Visibility.Hidden;
                 stuff[0].IsNotEdited = Visibility.Visible;
                 stuff[0].modeColor = s;

@@ -4,9 +4,9 @@ using System.Windows.Media;
 namespace WPF_remote_customize_V0
 {
     /// <summary>
-    /// One colour-coded mode with seven button slots. The list template binds Color, dotStroke,
-    /// IsEdited and RemoveVisible, and WPF binds properties, not fields, so these must stay
-    /// properties. modeColor is a field used for the sketch.
+    /// One colour-coded mode with seven button slots. The list template binds Name, Color,
+    /// dotStroke, IsEdited, IsNotEdited and RemoveVisible, and WPF binds properties, not fields,
+    /// so these must stay properties. modeColor is a field used for the sketch.
     /// </summary>
     public class Modes
     {
@@ -71,8 +71,11 @@ namespace WPF_remote_customize_V0
         public SolidColorBrush DotColor { get;set; }  = new SolidColorBrush(System.Windows.Media.Colors.Transparent);
         public SolidColorBrush dotStroke { get; set; } = new SolidColorBrush(System.Windows.Media.Colors.Transparent);
 
+        public string Name { get; set; }
+
         public Modes(string n, SolidColorBrush _my)
         {
+            Name = n;
             Color = _my;
             SelectMe = false;
             RemoveVisible = System.Windows.Visibility.Hidden;
