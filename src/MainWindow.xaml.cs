@@ -396,7 +396,7 @@ namespace WPF_remote_customize_V0
         /// </summary>
         private void Window_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (!(ListView.IsMouseOver))
+            if (!(ListView.IsMouseOver) && ListView.SelectedIndex >= 0)
             {
                 stuff[ListView.SelectedIndex].IsEdited = Visibility.Hidden;
                 stuff[ListView.SelectedIndex].IsNotEdited = Visibility.Visible;
@@ -545,7 +545,7 @@ namespace WPF_remote_customize_V0
             }
             if (button.letter != "" && button.letter != null)
             {
-                sw.WriteLine("          Keyboard.print(\"" + button.letter + "\");");
+                sw.WriteLine("          Keyboard.print(\"" + button.letter.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\");");
             }
             if (button.media != "" && button.media != null)
             {
@@ -796,7 +796,7 @@ namespace WPF_remote_customize_V0
             finalPreview = finalPreview.Replace("Right", "");
             finalPreview = finalPreview.Replace(" ", "");
             finalPreview = finalPreview.Replace("Volume", "Vol. ");
-            finalPreview.Trim();
+            finalPreview = finalPreview.Trim();
             return finalPreview;
         }
 
@@ -924,7 +924,7 @@ namespace WPF_remote_customize_V0
             finalPreview = finalPreview.Replace("Right", "");
             finalPreview = finalPreview.Replace(" ", "");
             finalPreview = finalPreview.Replace("Volume", "Vol. ");
-            finalPreview.Trim();
+            finalPreview = finalPreview.Trim();
             return finalPreview;
         }
 
