@@ -1093,7 +1093,7 @@ namespace WPF_remote_customize_V0
             arduinoPath += @"arduino";
             Console.WriteLine(arduinoPath);
 
-            string call = arduinoPath + @"\arduino_debug --upload " + arduinoPath + @"\portable\sketchbook\Receiver\Conf.ino --port " + PortsComboBox.Text + @" --board arduino:avr:micro --verbose";
+            string call = "\"" + arduinoPath + @"\arduino_debug"" --upload """ + arduinoPath + @"\portable\sketchbook\Receiver\Conf.ino"" --port " + PortsComboBox.Text + @" --board arduino:avr:micro --verbose";
 
             Console.WriteLine(call);
 
@@ -1103,7 +1103,8 @@ namespace WPF_remote_customize_V0
             System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
             startInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
             startInfo.FileName = "cmd.exe";
-            startInfo.Arguments = "/C " + call;
+            // The outer quotes are the pair that cmd /C strips, so the quoted paths survive.
+            startInfo.Arguments = "/C \"" + call + "\"";
             compile.StartInfo = startInfo;
             // Started without waiting. /C makes the console window close once the upload command
             // ends.
