@@ -37,7 +37,7 @@ namespace WPF_remote_customize_V0
         List<string> holdOptions = new List<string>();
         List<string> MediaOptions = new List<string>();
         List<string> MediaCodes = new List<string>();
-        string cmdGarbage = ((string)string.Empty);
+        string cmdGarbage = string.Empty;
         /// <summary>
         /// Modes.Button is a struct, so this holds a copy, and edits reach a mode only when
         /// SetCurrentButton assigns it back. Built with the parameterless constructor, its strings
@@ -1276,7 +1276,7 @@ namespace WPF_remote_customize_V0
             }
             try
             {
-                using (System.IO.StreamReader sr = new System.IO.StreamReader(@file_Path))
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(file_Path))
                 {
                     string s = sr.ReadToEnd();
 
@@ -1332,7 +1332,7 @@ namespace WPF_remote_customize_V0
             // mode from the constructor.
             try
             {
-                using (System.IO.StreamReader sr = new System.IO.StreamReader(@s))
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(s))
                 {
                     string str = sr.ReadToEnd();
 
