@@ -32,7 +32,7 @@ namespace WPF_remote_customize_V0
         bool editing;
         Color currentColor = Colors.Azure;
         RadialGradientBrush previewColor = new RadialGradientBrush();
-        ModesList stuff;
+        ModesList modes;
         string button1Preview = "ABC";
         List<string> holdOptions = new List<string>();
         List<string> MediaOptions = new List<string>();
@@ -57,15 +57,15 @@ namespace WPF_remote_customize_V0
 
             // Start with one mode so that indexing by the selected index finds an item. A profile
             // restored in Window_Loaded replaces this list.
-            stuff = new ModesList();
+            modes = new ModesList();
             Modes defaultMode = new Modes("Empty", new SolidColorBrush(Colors.Red));
             defaultMode.modeColor = Colors.Red;
             defaultMode.RemoveVisible = System.Windows.Visibility.Visible;
-            stuff.Add(defaultMode);
+            modes.Add(defaultMode);
 
             // Modes raises no change notifications, so later edits to item properties appear only
             // after ListView.Items.Refresh().
-            ListView.ItemsSource = stuff;
+            ListView.ItemsSource = modes;
 
             Button1Prev.Content = button1Preview;
 
@@ -221,7 +221,7 @@ namespace WPF_remote_customize_V0
             temp.RemoveVisible = Visibility.Hidden;
             temp.IsEdited = Visibility.Hidden;
             temp.IsNotEdited = Visibility.Visible;
-            stuff.Add(temp);
+            modes.Add(temp);
             NewModeWindow.Visibility = Visibility.Hidden;
         }
 
@@ -243,19 +243,19 @@ namespace WPF_remote_customize_V0
 
         private void DeleteButton_Click(object sender, RoutedEventArgs e)
         {
-            stuff.RemoveAt(ListView.SelectedIndex);
+            modes.RemoveAt(ListView.SelectedIndex);
 
             // At least one mode always remains after a delete. The replacement gets a random
             // colour, each channel 0 to 255, which also becomes the preview colour.
-            if (stuff.Count <= 0)
+            if (modes.Count <= 0)
             {
                 Random random = new Random();
                 Color s = Color.FromRgb((byte)random.Next(256), (byte)random.Next(256), (byte)random.Next(256));
-                stuff.Add(new Modes("empty", new SolidColorBrush(s)));
+                modes.Add(new Modes("empty", new SolidColorBrush(s)));
                 ListView.SelectedIndex = 0;
-                stuff[0].IsEdited = Visibility.Hidden;
-                stuff[0].IsNotEdited = Visibility.Visible;
-                stuff[0].modeColor = s;
+                modes[0].IsEdited = Visibility.Hidden;
+                modes[0].IsNotEdited = Visibility.Visible;
+                modes[0].modeColor = s;
 
                 currentColor = s;
                 previewColor.GradientStops[0] = new GradientStop(currentColor, 1);
@@ -274,7 +274,7 @@ namespace WPF_remote_customize_V0
         {
             // Reset the per-item flags so only the newly selected row shows its Delete and Edit
             // buttons and no row stays in rename mode.
-            foreach (Modes temp in stuff)
+            foreach (Modes temp in modes)
             {
                 temp.RemoveVisible = Visibility.Hidden;
                 temp.IsEdited = Visibility.Hidden;
@@ -286,9 +286,9 @@ namespace WPF_remote_customize_V0
             // the list source is replaced.
             try
             {
-                stuff[ListView.SelectedIndex].RemoveVisible = Visibility.Visible;
+                modes[ListView.SelectedIndex].RemoveVisible = Visibility.Visible;
 
-                currentColor = stuff[ListView.SelectedIndex].modeColor;
+                currentColor = modes[ListView.SelectedIndex].modeColor;
                 previewColor.GradientStops[0] = new GradientStop(currentColor, 1);
                 ColorPreview.Fill = previewColor;
             }
@@ -319,25 +319,25 @@ namespace WPF_remote_customize_V0
             try
             {
                 //Button Previews------------------------------------------
-                currentButton = stuff[indexOfFocus].button1;
+                currentButton = modes[indexOfFocus].button1;
                 Button1Prev.Content = CreateOtherPreview();
 
-                currentButton = stuff[indexOfFocus].button2;
+                currentButton = modes[indexOfFocus].button2;
                 Button2Prev.Content = CreateOtherPreview();
 
-                currentButton = stuff[indexOfFocus].button3;
+                currentButton = modes[indexOfFocus].button3;
                 Button3Prev.Content = CreateOtherPreview();
 
-                currentButton = stuff[indexOfFocus].button4;
+                currentButton = modes[indexOfFocus].button4;
                 Button4Prev.Content = CreateOtherPreview();
 
-                currentButton = stuff[indexOfFocus].button5;
+                currentButton = modes[indexOfFocus].button5;
                 Button5Prev.Content = CreateOtherPreview();
 
-                currentButton = stuff[indexOfFocus].button6;
+                currentButton = modes[indexOfFocus].button6;
                 Button6Prev.Content = CreateOtherPreview();
 
-                currentButton = stuff[indexOfFocus].button7;
+                currentButton = modes[indexOfFocus].button7;
                 Button7Prev.Content = CreateOtherPreview();
                 //------------------------------------------------------------
             }
@@ -359,7 +359,7 @@ namespace WPF_remote_customize_V0
                 return;
             }
 
-            stuff[draggedItem].SelectMe = true;
+            modes[draggedItem].SelectMe = true;
         }
 
         /// <summary>
@@ -368,13 +368,13 @@ namespace WPF_remote_customize_V0
         /// </summary>
         private void ListView_Drop(object sender, DragEventArgs e)
         {
-            stuff[draggedItem].RemoveVisible = Visibility.Hidden;
+            modes[draggedItem].RemoveVisible = Visibility.Hidden;
 
-            foreach (Modes temp in stuff)
+            foreach (Modes temp in modes)
             {
                 if (temp.SelectMe)
                 {
-                    ListView.SelectedIndex = stuff.IndexOf(temp);
+                    ListView.SelectedIndex = modes.IndexOf(temp);
                 }
                 temp.SelectMe = false;
             }
@@ -382,9 +382,9 @@ namespace WPF_remote_customize_V0
 
         private void EditButton_Click(object sender, RoutedEventArgs e)
         {
-            stuff[ListView.SelectedIndex].IsEdited = Visibility.Visible;
-            stuff[ListView.SelectedIndex].IsNotEdited = Visibility.Hidden;
-            stuff[ListView.SelectedIndex].dotStroke = new SolidColorBrush(Colors.White);
+            modes[ListView.SelectedIndex].IsEdited = Visibility.Visible;
+            modes[ListView.SelectedIndex].IsNotEdited = Visibility.Hidden;
+            modes[ListView.SelectedIndex].dotStroke = new SolidColorBrush(Colors.White);
             editing = true;
             ListView.Items.Refresh();
         }
@@ -398,9 +398,9 @@ namespace WPF_remote_customize_V0
         {
             if (!(ListView.IsMouseOver) && ListView.SelectedIndex >= 0)
             {
-                stuff[ListView.SelectedIndex].IsEdited = Visibility.Hidden;
-                stuff[ListView.SelectedIndex].IsNotEdited = Visibility.Visible;
-                stuff[ListView.SelectedIndex].dotStroke = new SolidColorBrush(Colors.Transparent);
+                modes[ListView.SelectedIndex].IsEdited = Visibility.Hidden;
+                modes[ListView.SelectedIndex].IsNotEdited = Visibility.Visible;
+                modes[ListView.SelectedIndex].dotStroke = new SolidColorBrush(Colors.Transparent);
                 ListView.Items.Refresh();
                 editing = false;
             }
@@ -416,7 +416,7 @@ namespace WPF_remote_customize_V0
         /// </summary>
         private void Button1Prev_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            currentButton = stuff[indexOfFocus].button1;
+            currentButton = modes[indexOfFocus].button1;
             buttonIndex = 1;
             PopulateButtonWindow();
             SetButtonWindow.Visibility = Visibility.Visible;
@@ -455,7 +455,7 @@ namespace WPF_remote_customize_V0
                 sw.WriteLine("  //-------------------------------------------");
                 //the config
                 int count = 0;
-                foreach (Modes currentMode in stuff)
+                foreach (Modes currentMode in modes)
                 {
                     byte r = currentMode.modeColor.R;
                     byte g = currentMode.modeColor.G;
@@ -482,7 +482,7 @@ namespace WPF_remote_customize_V0
 
                 // The case number is the list position, matching the colour group written above.
                 count = 0;
-                foreach (Modes currentMode in stuff)
+                foreach (Modes currentMode in modes)
                 {
                     sw.WriteLine("    //-------------------------------------------");
                     sw.WriteLine("    case " + count + ":");
@@ -630,31 +630,31 @@ namespace WPF_remote_customize_V0
             switch (buttonIndex)
             {
                 case 1:
-                    stuff[indexOfFocus].button1 = currentButton;
+                    modes[indexOfFocus].button1 = currentButton;
                     Button1Prev.Content = finalPreview;
                     break;
                 case 2:
-                    stuff[indexOfFocus].button2 = currentButton;
+                    modes[indexOfFocus].button2 = currentButton;
                     Button2Prev.Content = finalPreview;
                     break;
                 case 3:
-                    stuff[indexOfFocus].button3 = currentButton;
+                    modes[indexOfFocus].button3 = currentButton;
                     Button3Prev.Content = finalPreview;
                     break;
                 case 4:
-                    stuff[indexOfFocus].button4 = currentButton;
+                    modes[indexOfFocus].button4 = currentButton;
                     Button4Prev.Content = finalPreview;
                     break;
                 case 5:
-                    stuff[indexOfFocus].button5 = currentButton;
+                    modes[indexOfFocus].button5 = currentButton;
                     Button5Prev.Content = finalPreview;
                     break;
                 case 6:
-                    stuff[indexOfFocus].button6 = currentButton;
+                    modes[indexOfFocus].button6 = currentButton;
                     Button6Prev.Content = finalPreview;
                     break;
                 case 7:
-                    stuff[indexOfFocus].button7 = currentButton;
+                    modes[indexOfFocus].button7 = currentButton;
                     Button7Prev.Content = finalPreview;
                     break;
             }
@@ -956,7 +956,7 @@ namespace WPF_remote_customize_V0
         #endregion
         private void Button2Prev_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            currentButton = stuff[indexOfFocus].button2;
+            currentButton = modes[indexOfFocus].button2;
             buttonIndex = 2;
             PopulateButtonWindow();
             SetButtonWindow.Visibility = Visibility.Visible;
@@ -964,7 +964,7 @@ namespace WPF_remote_customize_V0
 
         private void Button3Prev_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            currentButton = stuff[indexOfFocus].button3;
+            currentButton = modes[indexOfFocus].button3;
             buttonIndex = 3;
             PopulateButtonWindow();
             SetButtonWindow.Visibility = Visibility.Visible;
@@ -972,7 +972,7 @@ namespace WPF_remote_customize_V0
 
         private void Button4Prev_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            currentButton = stuff[indexOfFocus].button4;
+            currentButton = modes[indexOfFocus].button4;
             buttonIndex = 4;
             PopulateButtonWindow();
             SetButtonWindow.Visibility = Visibility.Visible;
@@ -980,7 +980,7 @@ namespace WPF_remote_customize_V0
 
         private void Button5Prev_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            currentButton = stuff[indexOfFocus].button5;
+            currentButton = modes[indexOfFocus].button5;
             buttonIndex = 5;
             PopulateButtonWindow();
             SetButtonWindow.Visibility = Visibility.Visible;
@@ -988,7 +988,7 @@ namespace WPF_remote_customize_V0
 
         private void Button6Prev_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            currentButton = stuff[indexOfFocus].button6;
+            currentButton = modes[indexOfFocus].button6;
             buttonIndex = 6;
             PopulateButtonWindow();
             SetButtonWindow.Visibility = Visibility.Visible;
@@ -996,7 +996,7 @@ namespace WPF_remote_customize_V0
 
         private void Button7Prev_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            currentButton = stuff[indexOfFocus].button7;
+            currentButton = modes[indexOfFocus].button7;
             buttonIndex = 7;
             PopulateButtonWindow();
             SetButtonWindow.Visibility = Visibility.Visible;
@@ -1129,12 +1129,12 @@ namespace WPF_remote_customize_V0
         /// </summary>
         private void ColorPicker2_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            stuff[indexOfFocus].modeColor = ColorPicker2.GetColor();
-            stuff[indexOfFocus].Color = new SolidColorBrush(ColorPicker2.GetColor());
-            stuff[indexOfFocus].DotColor = new SolidColorBrush(ColorPicker2.GetColor());
+            modes[indexOfFocus].modeColor = ColorPicker2.GetColor();
+            modes[indexOfFocus].Color = new SolidColorBrush(ColorPicker2.GetColor());
+            modes[indexOfFocus].DotColor = new SolidColorBrush(ColorPicker2.GetColor());
             ColorPicker2.Visibility = Visibility.Hidden;
 
-            currentColor = stuff[indexOfFocus].modeColor;
+            currentColor = modes[indexOfFocus].modeColor;
             previewColor.GradientStops[0] = new GradientStop(currentColor, 1);
             ColorPreview.Fill = previewColor;
 
@@ -1172,9 +1172,9 @@ namespace WPF_remote_customize_V0
         {
             if (e.Key == Key.Return)
             {
-                stuff[ListView.SelectedIndex].IsEdited = Visibility.Hidden;
-                stuff[ListView.SelectedIndex].IsNotEdited = Visibility.Visible;
-                stuff[ListView.SelectedIndex].dotStroke = new SolidColorBrush(Colors.Transparent);
+                modes[ListView.SelectedIndex].IsEdited = Visibility.Hidden;
+                modes[ListView.SelectedIndex].IsNotEdited = Visibility.Visible;
+                modes[ListView.SelectedIndex].dotStroke = new SolidColorBrush(Colors.Transparent);
                 ListView.Items.Refresh();
                 editing = false;
             }
@@ -1227,7 +1227,7 @@ namespace WPF_remote_customize_V0
         {
             // Serialises the whole list, including the Visibility flags and brushes, so a saved
             // profile restores the row flags and colours as they were.
-            string s = Newtonsoft.Json.JsonConvert.SerializeObject(stuff);
+            string s = Newtonsoft.Json.JsonConvert.SerializeObject(modes);
 
             //for files --------------------
             string file_Path = "";
@@ -1282,9 +1282,9 @@ namespace WPF_remote_customize_V0
 
                     try
                     {
-                        // On a parse failure stuff keeps the previous list, and the list is
+                        // On a parse failure modes keeps the previous list, and the list is
                         // rebound anyway.
-                        stuff = Newtonsoft.Json.JsonConvert.DeserializeObject<ModesList>(s);
+                        modes = Newtonsoft.Json.JsonConvert.DeserializeObject<ModesList>(s);
                     }
                     catch
                     {
@@ -1294,11 +1294,11 @@ namespace WPF_remote_customize_V0
 
                     //refresh preview
                     ListView.Items.Refresh();
-                    // ItemsSource must be set again because stuff may now refer to a new list
+                    // ItemsSource must be set again because modes may now refer to a new list
                     // object.
                     ListView.UpdateLayout();
-                    //load the stuff
-                    ListView.ItemsSource = stuff;
+                    //load the modes
+                    ListView.ItemsSource = modes;
                     Console.WriteLine(s);
                 }
             }
@@ -1318,7 +1318,7 @@ namespace WPF_remote_customize_V0
         /// </summary>
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            string s = Newtonsoft.Json.JsonConvert.SerializeObject(stuff);
+            string s = Newtonsoft.Json.JsonConvert.SerializeObject(modes);
             using (System.IO.StreamWriter sw = new System.IO.StreamWriter(AppDomain.CurrentDomain.BaseDirectory + "currentProfile.txt"))
             {
                 sw.Write(s);
@@ -1338,7 +1338,7 @@ namespace WPF_remote_customize_V0
 
                     try
                     {
-                        stuff = Newtonsoft.Json.JsonConvert.DeserializeObject<ModesList>(str);
+                        modes = Newtonsoft.Json.JsonConvert.DeserializeObject<ModesList>(str);
                     }
                     catch
                     {
@@ -1346,8 +1346,8 @@ namespace WPF_remote_customize_V0
                     //refresh preview
                     ListView.Items.Refresh();
                     ListView.UpdateLayout();
-                    //load the stuff
-                    ListView.ItemsSource = stuff;
+                    //load the modes
+                    ListView.ItemsSource = modes;
                 }
             }
             catch
