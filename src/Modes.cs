@@ -47,7 +47,7 @@ namespace WPF_remote_customize_V0
             public SolidColorBrush color ;
 
             // Can always change the color of the key
-            public Button(String a, SolidColorBrush b)
+            public Button(String name, SolidColorBrush brush)
             {
                 // Strings start empty, not null, which the label checks against "" rely on.
                 hold1 = "";
@@ -56,7 +56,7 @@ namespace WPF_remote_customize_V0
                 letter = "";
                 media = "";
                 mediaIndex = 0;
-                color = b;
+                color = brush;
             }
         }
 
@@ -73,22 +73,22 @@ namespace WPF_remote_customize_V0
 
         public string Name { get; set; }
 
-        public Modes(string n, SolidColorBrush _my)
+        public Modes(string n, SolidColorBrush brush)
         {
             Name = n;
-            Color = _my;
+            Color = brush;
             SelectMe = false;
             RemoveVisible = System.Windows.Visibility.Hidden;
             IsNotEdited = System.Windows.Visibility.Visible;
             IsEdited = System.Windows.Visibility.Hidden;
 
-            button1 = new Button(n,_my);
-            button2 = new Button(n,_my);
-            button3 = new Button(n,_my);
-            button4 = new Button(n,_my);
-            button5 = new Button(n,_my);
-            button6 = new Button(n,_my);
-            button7 = new Button(n,_my);
+            button1 = new Button(n,brush);
+            button2 = new Button(n,brush);
+            button3 = new Button(n,brush);
+            button4 = new Button(n,brush);
+            button5 = new Button(n,brush);
+            button6 = new Button(n,brush);
+            button7 = new Button(n,brush);
         }
     }
 }
