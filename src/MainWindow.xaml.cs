@@ -514,7 +514,7 @@ namespace WPF_remote_customize_V0
         /// </summary>
         private void FormatButton(Modes.Button button, int index, System.IO.StreamWriter sw)
         {
-            bool usingShift = false;
+            bool holdingKeys = false;
             sw.WriteLine("        case " + index + ":");
             if (button.hold1 != "" && button.hold1 != null)
             {
@@ -523,7 +523,7 @@ namespace WPF_remote_customize_V0
                 input = input.Replace(' ', '_');
                 input = "KEY_" + input;
                 sw.WriteLine("          Keyboard.press(" + input + ");");
-                usingShift = true;
+                holdingKeys = true;
             }
             if (button.hold2 != "" && button.hold2 != null)
             {
@@ -532,7 +532,7 @@ namespace WPF_remote_customize_V0
                 input = input.Replace(' ', '_');
                 input = "KEY_" + input;
                 sw.WriteLine("          Keyboard.press(" + input + ");");
-                usingShift = true;
+                holdingKeys = true;
             }
             if (button.hold3 != "" && button.hold3 != null)
             {
@@ -541,7 +541,7 @@ namespace WPF_remote_customize_V0
                 input = input.Replace(' ', '_');
                 input = "KEY_" + input;
                 sw.WriteLine("          Keyboard.press(" + input + ");");
-                usingShift = true;
+                holdingKeys = true;
             }
             if (button.letter != "" && button.letter != null)
             {
@@ -553,7 +553,7 @@ namespace WPF_remote_customize_V0
                 // into MediaCodes.
                 sw.WriteLine("          Consumer.write(" + MediaCodes[button.mediaIndex] + ");");
             }
-            if (usingShift)
+            if (holdingKeys)
             {
                 sw.WriteLine("          Keyboard.releaseAll();");
             }
